@@ -1,0 +1,7 @@
+using UnityEngine;
+
+struct casthit {
+	public int index;
+	public float distance;
+	public string name;
+}

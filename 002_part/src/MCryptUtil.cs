@@ -1,0 +1,28 @@
+/*
+ * Hashes a string with MD5 and returns the digest as 32 uppercase hex characters.
+ */
+using System.Text;
+using System.Security.Cryptography;
+
+public sealed class MCryptUtil
+{
+    private MCryptUtil()
+    {
+    }
+
+    public static string Md5(string input)
+    {
+        MD5 md5 = MD5.Create();
+        // ASCII encoding turns every non-ASCII character into '?', so such strings can hash alike.
+        var data = Encoding.ASCII.GetBytes(input);
+        byte[] hashBytes = md5.ComputeHash(data);
+
+        var sb = new StringBuilder();
+        for (int i = 0; i < hashBytes.Length; i++)
+        {
+            sb.Append(hashBytes[i].ToString("X2"));
+        }
+
+        return sb.ToString();
+    }
+}
