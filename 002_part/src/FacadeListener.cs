@@ -73,7 +73,8 @@ public class FacadeListener : MonoBehaviour
 	/// Data.
 	/// </param>
 	void GoogleAuthResult(string data) {
-		GoogleAuthResultEvent(data);
+		if(GoogleAuthResultEvent != null)
+			GoogleAuthResultEvent(data);
 	}
 
 	public static event Action<bool, string> OnGoogleCloudLoadResultEvent;
@@ -131,7 +132,8 @@ public class FacadeListener : MonoBehaviour
 	void PaymentOnFailure(string data)
 	{
 		string[] tokens = data.Split(':');
-		OnPaymentFailureEvent(int.Parse(tokens[0]), tokens[1]);
+		if(OnPaymentFailureEvent != null)
+			OnPaymentFailureEvent(int.Parse(tokens[0]), tokens[1]);
 	}
 
 	public static event Action<int, string> OnPaymentCancelEvent;
