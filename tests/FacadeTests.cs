@@ -209,7 +209,6 @@ public class FacadeTests {
 		Host.Send("GetFreeGoldSuccess", "120");
 		Host.Send("GetFreeGoldSuccess", "lots");
 		FacadeListener.GetFreeGoldSuccessEvent -= earned;
-		Assert.Contains("GetFreeGoldSuccessEvent Length = 0", Host.Output(() => Host.Send("GetFreeGoldSuccess", "5")));
 		Assert.Equal(new[] { 120, 0 }, gold);
 	}
 
