@@ -174,7 +174,7 @@ namespace com.h.a.z.u {
 		}
 
 		// Own ranks: name -> value per tag, and per level for level ranks (level -1 for none).
-		static Dictionary<string, int> Ranks(string tag, int level) {
+		static Dictionary<string, int> Table(string tag, int level) {
 			Dictionary<string, int> table;
 			Tuple<string, int> key = Tuple.Create(tag, level);
 			if(!ranks.TryGetValue(key, out table)) {
@@ -187,16 +187,16 @@ namespace com.h.a.z.u {
 		/// "ranks as JSON|tag", highest first; keep picks by position (from 0) and name.
 		/// </summary>
 		static string Ranks(string tag, int level, Func<int, string, bool> keep) {
-			var rows = Ranks(tag, level).OrderByDescending(p => p.Value).Select((p, i) => new { rank = i + 1, name = p.Key, value = p.Value });
+			var rows = Table(tag, level).OrderByDescending(p => p.Value).Select((p, i) => new { rank = i + 1, name = p.Key, value = p.Value });
 			return JsonSerializer.Serialize(rows.Where(r => keep(r.rank - 1, r.name))) + "|" + tag;
 		}
 
 		public static void SetRank(string tag, string name, int value) {
-			Ranks(tag, -1)[name] = value;
+			Table(tag, -1)[name] = value;
 		}
 
 		public static void SetLevelRank(string tag, string name, int value, int level) {
-			Ranks(tag, level)[name] = value;
+			Table(tag, level)[name] = value;
 		}
 
 		/// <summary>
