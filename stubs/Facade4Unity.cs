@@ -228,7 +228,7 @@ namespace com.h.a.z.u {
 		}
 
 		public static string GetRankTagTitle(string tag) {
-			JsonNode title = JsonNode.Parse(GetProperty("rank_titles"))[tag];
+			JsonNode title = JsonNode.Parse(GetConfData())["rank_titles"][tag];
 			return title == null ? tag : title.ToString();
 		}
 
