@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -12,13 +13,17 @@ public class NibiruListenerTests {
 		string seen = "";
 		Action<int, string> comb = (p, name) => seen += p + name + ";";
 		Action<int, int> key = (p, k) => seen += p + "k" + k + ";";
-		Action<int, float, float> stick = (p, x, y) => seen += p + "s" + x + "," + y + ";";
+		Action<int, float, float> stick = (p, x, y) =>
+			seen += p + "s" + x.ToString(CultureInfo.InvariantCulture) + "," + y.ToString(CultureInfo.InvariantCulture) + ";";
 		NibiruListener.OnCombKeyEventStartEvent += comb;
 		NibiruListener.OnCombKeyEventOverEvent += comb;
 		NibiruListener.OnControllerKeyDownEvent += key;
 		NibiruListener.OnControllerKeyUpEvent += key;
 		NibiruListener.OnLeftStickChangedEvent += stick;
 		NibiruListener.OnRightStickChangedEvent += stick;
+		// The device writes a point before the decimals, whatever the culture here uses.
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		try {
 			Send("onCombKeyEventStart", "1:combo");
 			Send("onCombKeyEventOver", "2:combo");
@@ -27,6 +32,7 @@ public class NibiruListenerTests {
 			Send("onLeftStickChanged", "1:0.5:-1");
 			Send("onRightStickChanged", "2:0:0.25");
 		} finally {
+			CultureInfo.CurrentCulture = culture;
 			NibiruListener.OnCombKeyEventStartEvent -= comb;
 			NibiruListener.OnCombKeyEventOverEvent -= comb;
 			NibiruListener.OnControllerKeyDownEvent -= key;

@@ -97,7 +97,7 @@ public class NibiruListener : MonoBehaviour
         // The data holds three fields, e.g. "1:0.5:-1" gives player 1, x 0.5 and y -1. If there
         // are fewer fields, indexing throws.
         if (OnLeftStickChangedEvent != null)
-            OnLeftStickChangedEvent(Int32.Parse(tmp[0]), Single.Parse(tmp[1]), Single.Parse(tmp[2]));
+            OnLeftStickChangedEvent(Int32.Parse(tmp[0]), Single.Parse(tmp[1], System.Globalization.CultureInfo.InvariantCulture), Single.Parse(tmp[2], System.Globalization.CultureInfo.InvariantCulture));
 	}
 	
 	private void onRightStickChanged( string data ) 
@@ -107,6 +107,6 @@ public class NibiruListener : MonoBehaviour
 
 		string[] tmp = data.Split (':');
         if (OnRightStickChangedEvent != null)
-            OnRightStickChangedEvent(Int32.Parse(tmp[0]), Single.Parse(tmp[1]), Single.Parse(tmp[2]));
+            OnRightStickChangedEvent(Int32.Parse(tmp[0]), Single.Parse(tmp[1], System.Globalization.CultureInfo.InvariantCulture), Single.Parse(tmp[2], System.Globalization.CultureInfo.InvariantCulture));
 	}
 }
