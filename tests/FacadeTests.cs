@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -26,6 +27,13 @@ public class FacadeTests {
 
 	[Fact]
 	public void LifecycleReachesTheAndroidSide() {
+		// A listener placed in a scene before anything asked for the instance.
+		typeof(FacadeListener).GetField("taltetixFacade", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		Assert.Equal("OnStart();OnPause()", Host.Java(() => {
+			UnityEngine.Object.Destroy(FacadeListener.Instance.gameObject);
+			new GameObject("FacadeListener").AddComponent<FacadeListener>();
+			Engine.Broadcast("OnApplicationPause", true);
+		}));
 		Assert.Equal("OnStart();OnPause();OnResume();OnStop();OnDestroy()", Host.Java(() => {
 			UnityEngine.Object.Destroy(FacadeListener.Instance.gameObject);
 			FacadeListener.Instance.enabled = true;

@@ -25,7 +25,7 @@ public class UtilityTests {
 		Assert.Null(LangCodeMap.GetCode("english"));
 		Assert.Equal("en", LangCodeMap.GetCode("Unknown"));
 		Assert.Throws<ArgumentNullException>(() => LangCodeMap.GetCode(null));
-		Assert.Equal(MCryptUtil.Md5("?"), MCryptUtil.Md5("é"));
+		Assert.NotEqual(MCryptUtil.Md5("?"), MCryptUtil.Md5("é"));
 		Assert.Null("{\"a\": 1}".arrayListFromJson());
 		Assert.Null("[1]".hashtableFromJson());
 		Assert.Null("{not json".hashtableFromJson());

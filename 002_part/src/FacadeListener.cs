@@ -60,6 +60,7 @@ public class FacadeListener : MonoBehaviour
 
 	void Awake()
 	{
+		taltetixFacade = TaltetixFacade.Instance;
 		taltetixFacade.OnStart();
 	}
 	
@@ -79,10 +80,12 @@ public class FacadeListener : MonoBehaviour
 
 	public static event Action<bool, string> OnGoogleCloudLoadResultEvent;
 	void OnGoogleCloudLoadResultFail(string data) {
-		OnGoogleCloudLoadResultEvent(false, data);
+		if(OnGoogleCloudLoadResultEvent != null)
+			OnGoogleCloudLoadResultEvent(false, data);
 	}
 	void OnGoogleCloudLoadResultSuccess(string data) {
-		OnGoogleCloudLoadResultEvent(true, data);
+		if(OnGoogleCloudLoadResultEvent != null)
+			OnGoogleCloudLoadResultEvent(true, data);
 	}
 
 	public static event Action<int> GetFreeGoldSuccessEvent;
@@ -118,14 +121,16 @@ public class FacadeListener : MonoBehaviour
 	void PaymentOnTimesOut(string data)
 	{
 		string[] tokens = data.Split(':');
-		OnPaymentTimesOutEvent(int.Parse(tokens[0]), tokens[1]);
+		if(OnPaymentTimesOutEvent != null)
+			OnPaymentTimesOutEvent(int.Parse(tokens[0]), tokens[1]);
 	}
 
 	public static event Action<int, string> OnPaymentSuccessEvent;
 	void PaymentOnSuccess(string data)
 	{
 		string[] tokens = data.Split(':');
-		OnPaymentSuccessEvent(int.Parse(tokens[0]), tokens[1]);
+		if(OnPaymentSuccessEvent != null)
+			OnPaymentSuccessEvent(int.Parse(tokens[0]), tokens[1]);
 	}
 
 	public static event Action<int, string> OnPaymentFailureEvent;
@@ -140,53 +145,61 @@ public class FacadeListener : MonoBehaviour
 	void PaymentOnCancel(string data)
 	{
 		string[] tokens = data.Split(':');
-		OnPaymentCancelEvent(int.Parse(tokens[0]), tokens[1]);
+		if(OnPaymentCancelEvent != null)
+			OnPaymentCancelEvent(int.Parse(tokens[0]), tokens[1]);
 	}
 
 	// alert dialog
 	public static event Action<string> OnAlertDlgBtnClickEvent;
 	void OnAlertDlgBtnClick(string msg) {
 		msg = msg == null ? string.Empty : msg;
-		OnAlertDlgBtnClickEvent(msg);
+		if(OnAlertDlgBtnClickEvent != null)
+			OnAlertDlgBtnClickEvent(msg);
 	}
 
 	// send achievement to unity
 	public static event Action<string> OnLoadAchievementsCompleteEvent;
 	void OnLoadAchievementsComplete(string json) {
 		json = json == null ? "{}" : json;
-		OnLoadAchievementsCompleteEvent(json);
+		if(OnLoadAchievementsCompleteEvent != null)
+			OnLoadAchievementsCompleteEvent(json);
 	}
 
 	// Sdk Init
 	public static event Action<string> OnSdkInitSuccessEvent;
 	void SdkInitSuccess(string data) {
 		data = data == null ? string.Empty : data;
-		OnSdkInitSuccessEvent(data);
+		if(OnSdkInitSuccessEvent != null)
+			OnSdkInitSuccessEvent(data);
 	}
 
 	// AD
 	public static event Action<int, string> OnAdOnShowEvent;
 	void AdOnShow(string data) {
 		string[] tokens = data.Split(':');
-		OnAdOnShowEvent(int.Parse(tokens[0]), tokens[1]);
+		if(OnAdOnShowEvent != null)
+			OnAdOnShowEvent(int.Parse(tokens[0]), tokens[1]);
 	}
 
 	public static event Action<int, string> OnAdOnHideEvent;
 	void AdOnHide(string data) {
 		string[] tokens = data.Split(':');
-		OnAdOnHideEvent(int.Parse(tokens[0]), tokens[1]);
+		if(OnAdOnHideEvent != null)
+			OnAdOnHideEvent(int.Parse(tokens[0]), tokens[1]);
 	}
 
 	public static event Action<int, string> OnAdOnFailedEvent;
 	void AdOnFailed(string data) {
 		string[] tokens = data.Split(':');
-		OnAdOnFailedEvent(int.Parse(tokens[0]), tokens[1]);
+		if(OnAdOnFailedEvent != null)
+			OnAdOnFailedEvent(int.Parse(tokens[0]), tokens[1]);
 	}
 
 	public static event Action<int, string> OnAdOnClickEvent;
 	void AdOnClick(string data) {
 		string[] tokens = data.Split(':');
-		OnAdOnClickEvent(int.Parse(tokens[0]), tokens[1]);
+		if(OnAdOnClickEvent != null)
+			OnAdOnClickEvent(int.Parse(tokens[0]), tokens[1]);
 	}
 
 	// rank
@@ -197,7 +210,8 @@ public class FacadeListener : MonoBehaviour
 			if(splitIndex > 0) {
 				string ranks = data.Substring(0, splitIndex);
 				string tag = data.Substring(splitIndex + 1);
-				OnGetRankEvent(ranks, tag);
+				if(OnGetRankEvent != null)
+					OnGetRankEvent(ranks, tag);
 			}
 		}
 	}
@@ -209,7 +223,8 @@ public class FacadeListener : MonoBehaviour
 			if(splitIndex > 0) {
 				string ranks = data.Substring(0, splitIndex);
 				string tag = data.Substring(splitIndex + 1);
-				OnGetLevelRankEvent(ranks, tag);
+				if(OnGetLevelRankEvent != null)
+					OnGetLevelRankEvent(ranks, tag);
 			}
 		}
 	}
@@ -221,7 +236,8 @@ public class FacadeListener : MonoBehaviour
 			if(splitIndex > 0) {
 				string ranks = data.Substring(0, splitIndex);
 				string tag = data.Substring(splitIndex + 1);
-				OnGetMyselfRankEvent(ranks, tag);
+				if(OnGetMyselfRankEvent != null)
+					OnGetMyselfRankEvent(ranks, tag);
 			}
 		}
 	}

@@ -13,8 +13,8 @@ public sealed class MCryptUtil
     public static string Md5(string input)
     {
         MD5 md5 = MD5.Create();
-        // ASCII encoding turns every non-ASCII character into '?', so such strings can hash alike.
-        var data = Encoding.ASCII.GetBytes(input);
+        // UTF-8 keeps every character, so the digest is the standard MD5 of the text.
+        var data = Encoding.UTF8.GetBytes(input);
         byte[] hashBytes = md5.ComputeHash(data);
 
         var sb = new StringBuilder();
