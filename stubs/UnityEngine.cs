@@ -35,6 +35,7 @@ namespace UnityEngine {
 				if(c is Behaviour && ((Behaviour) c).enabled) {
 					Engine.Send(c, "OnDisable");
 				}
+				Engine.Send(c, "OnDestroy");
 			}
 		}
 

@@ -112,10 +112,15 @@ public class Demo : MonoBehaviour
         TaltetixFacade.Instance.Init();
     }
 
+    void OnDestroy()
+    {
+        FacadeListener.GetFreeGoldSuccessEvent -= this.GetFreeCoin;
+    }
+
     // Update is called once per frame
     void Update()
     {
-        if (Input.GetKeyDown(KeyCode.Backspace) || Input.GetKeyDown (KeyCode.Home))
+        if (Input.GetKeyDown(KeyCode.Escape) || Input.GetKeyDown(KeyCode.Backspace) || Input.GetKeyDown (KeyCode.Home))
         {
             TaltetixFacade.Instance.OnQuit();
         }

@@ -3,11 +3,12 @@ using System;
 
 public class LeadboltAdTest: MonoBehaviour
 {
-    private float _buttonWidth = (Mathf.Min(Screen.height, Screen.width) - 40f) / 3f;
+    private float _buttonWidth;
     private float _buttonHeight = 60f;
 
     void Awake()
     {
+        _buttonWidth = (Mathf.Min(Screen.height, Screen.width) - 40f) / 3f;
         GameObject go = GameObject.Find("LeadboltAdAgent");
         if (go == null)
         {

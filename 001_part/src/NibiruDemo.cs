@@ -5,6 +5,7 @@ public class NibiruDemo : MonoBehaviour
     string[] titles = new string[]{
         "Show Cursor",     "Hide Cursor"
     };
+    System.Action<int, float, float> onLeftStick, onRightStick;
 
     private void doAction(int id)
     {
@@ -23,15 +24,21 @@ public class NibiruDemo : MonoBehaviour
     {
         TaltetixFacade.Instance.Toast(TaltetixFacade.Instance.GetConfData(), true);
         NibiruHelper.Instance.SetAutoCursorMode(true);
-        NibiruListener.OnLeftStickChangedEvent += (int player, float x, float y) =>
+        NibiruListener.OnLeftStickChangedEvent += onLeftStick = (int player, float x, float y) =>
         {
             TaltetixFacade.Instance.Toast("Left Stick : " + player + " , " + x + " , " + y, false);
         };
 
-        NibiruListener.OnRightStickChangedEvent += (int player, float x, float y) =>
+        NibiruListener.OnRightStickChangedEvent += onRightStick = (int player, float x, float y) =>
         {
             TaltetixFacade.Instance.Toast("Right Stick : " + player + " , " + x + " , " + y, false);
         };
+    }
+
+    void OnDestroy()
+    {
+        NibiruListener.OnLeftStickChangedEvent -= onLeftStick;
+        NibiruListener.OnRightStickChangedEvent -= onRightStick;
     }
 
     // Use this for initialization

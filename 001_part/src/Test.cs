@@ -115,10 +115,15 @@ public class Test : MonoBehaviour
         taltetixFacade.Toast(taltetixFacade.GetConfData(), true);
     }
 
+    void OnDestroy()
+    {
+        FacadeListener.GetFreeGoldSuccessEvent -= this.GetFreeCoin;
+    }
+
     // Update is called once per frame
     void Update()
     {
-        if (Input.GetKeyDown(KeyCode.Backspace) || Input.GetKeyDown (KeyCode.Home))
+        if (Input.GetKeyDown(KeyCode.Escape) || Input.GetKeyDown(KeyCode.Backspace) || Input.GetKeyDown (KeyCode.Home))
         {
             Application.Quit();
         }
