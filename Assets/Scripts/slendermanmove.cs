@@ -13,7 +13,7 @@ public class slendermanmove : MonoBehaviour {
 	public GameObject param_spawn_onplayer;
 	float spawnx2;
 	float spawny2;
-	int temp_no_matter;
+	int appear_in_front_count;
 	int timertohunt;
 	int timertoappearnear;
 	
@@ -63,7 +63,7 @@ public class slendermanmove : MonoBehaviour {
 				
 				if(Random.Range(0, 3) == 0)
 				{
-					temp_no_matter = 3;
+					appear_in_front_count = 3;
 					spawnx2 = Random.Range(-10, 10) * .1f + param_spawn_onplayer.transform.position.x;
 					spawny2 = Random.Range(-10, 10) * .1f + param_spawn_onplayer.transform.position.z;
 				}
@@ -81,7 +81,7 @@ public class slendermanmove : MonoBehaviour {
 					
 					if(Random.Range(0, 3) == 0)
 					{
-						temp_no_matter = 3;
+						appear_in_front_count = 3;
 						spawnx2 = Random.Range(-10, 10) * .1f + param_spawn_onplayer.transform.position.x;
 						spawny2 = Random.Range(-10, 10) * .1f + param_spawn_onplayer.transform.position.z;
 					}
@@ -93,7 +93,7 @@ public class slendermanmove : MonoBehaviour {
 					else
 					{
 						
-						temp_no_matter = 3;
+						appear_in_front_count = 3;
 						spawnx2 = Random.Range(-10, 10) * .1f + param_spawn_onplayer.transform.position.x;
 						spawny2 = Random.Range(-10, 10) * .1f + param_spawn_onplayer.transform.position.z;
 					}
@@ -163,9 +163,9 @@ public class slendermanmove : MonoBehaviour {
 		
 			if(state == 0)
 			{
-			if(temp_no_matter>0)
+			if(appear_in_front_count>0)
 			{
-			temp_no_matter -=1;
+			appear_in_front_count -=1;
 			appear_in_front();
 			}
 			if(SaveManager.posx_spawnslender>1)
