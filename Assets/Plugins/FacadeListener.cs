@@ -28,10 +28,10 @@ public class FacadeListener : MonoBehaviour
                                 _instance = FindObjectOfType(typeof(FacadeListener)) as FacadeListener;
                                 if(!_instance)
                                 {
-                                        GameObject facade = new GameObject("FacadeListener");
+                                        GameObject listener = new GameObject("FacadeListener");
                                         taltetixFacade = TaltetixFacade.Instance;
-                                        _instance = facade.AddComponent<FacadeListener>();
-                                        DontDestroyOnLoad(facade);
+                                        _instance = listener.AddComponent<FacadeListener>();
+                                        DontDestroyOnLoad(listener);
                                 }
                         }
 
